@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Branevik.Lib.Directories;
-using Branevik.Lib.Gui;
 using Branevik.Lib.Util;
 using Branevik.Service1004mc.Util;
 using Branevik.Lib.Deprecated;

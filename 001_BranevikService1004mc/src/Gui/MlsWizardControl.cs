@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Branevik.Lib.Gui;
 using Branevik.Lib.Util;
 using Branevik.Lib.Deprecated;
 using Branevik.Lib.Directories;

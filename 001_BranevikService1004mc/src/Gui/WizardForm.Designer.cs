@@ -142,7 +142,7 @@ namespace Branevik.Service1004mc.Gui
 			// webService
 			// 
 			this.webService.Credentials = null;
-			this.webService.Url = "https://1004mc.branevik.com/Service.asmx";
+			this.webService.Url = global::Branevik.Service1004mc.Properties.Settings.Default.Branevik_Service1004mc_WebService_Service;
 			this.webService.UseDefaultCredentials = false;
 			// 
 			// nextTimer

@@ -3,8 +3,6 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Web.Services.Protocols;
 using System.Windows.Forms;
-using Branevik.Lib.Gui;
-using Branevik.Lib.Security;
 using Branevik.Lib.Tra;
 using Branevik.Lib.Util;
 

@@ -379,4 +379,505 @@ namespace Branevik.Service1004mc.WebService {
             }
         }
     }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://1004mc.branevik.com/")]
+    public partial class GetMlsDirectoryListingResult {
+        
+        private LoginResult loginField;
+        
+        private clsMlsDirectoryArrayItem[] mlsDirectoryField;
+        
+        public LoginResult Login {
+            get {
+                return this.loginField;
+            }
+            set {
+                this.loginField = value;
+            }
+        }
+        
+        public clsMlsDirectoryArrayItem[] MlsDirectory {
+            get {
+                return this.mlsDirectoryField;
+            }
+            set {
+                this.mlsDirectoryField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://1004mc.branevik.com/")]
+    public partial class clsMlsDirectoryArrayItem {
+        
+        private string stateField;
+        
+        private string mls_full_nameField;
+        
+        private string mls_nameField;
+        
+        private string commentsField;
+        
+        public string state {
+            get {
+                return this.stateField;
+            }
+            set {
+                this.stateField = value;
+            }
+        }
+        
+        public string mls_full_name {
+            get {
+                return this.mls_full_nameField;
+            }
+            set {
+                this.mls_full_nameField = value;
+            }
+        }
+        
+        public string mls_name {
+            get {
+                return this.mls_nameField;
+            }
+            set {
+                this.mls_nameField = value;
+            }
+        }
+        
+        public string comments {
+            get {
+                return this.commentsField;
+            }
+            set {
+                this.commentsField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://1004mc.branevik.com/")]
+    public partial class CreateMarketConditionReportResult {
+        
+        private LoginResult loginField;
+        
+        private clsUrarResultsArray urarResultsField;
+        
+        private clsMarketResultsArray marketResultsField;
+        
+        private clsCondoResultsArray condoResultsField;
+        
+        private clsGraphArrayItem[] graphsField;
+        
+        public LoginResult Login {
+            get {
+                return this.loginField;
+            }
+            set {
+                this.loginField = value;
+            }
+        }
+        
+        public clsUrarResultsArray UrarResults {
+            get {
+                return this.urarResultsField;
+            }
+            set {
+                this.urarResultsField = value;
+            }
+        }
+        
+        public clsMarketResultsArray MarketResults {
+            get {
+                return this.marketResultsField;
+            }
+            set {
+                this.marketResultsField = value;
+            }
+        }
+        
+        public clsCondoResultsArray CondoResults {
+            get {
+                return this.condoResultsField;
+            }
+            set {
+                this.condoResultsField = value;
+            }
+        }
+        
+        public clsGraphArrayItem[] Graphs {
+            get {
+                return this.graphsField;
+            }
+            set {
+                this.graphsField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://1004mc.branevik.com/")]
+    public partial class clsMarketResultsArray {
+        
+        private clsInventoryAnalysisArray inventoryAnalysisField;
+        
+        private clsMedianSalesArray medianSalesField;
+        
+        public clsInventoryAnalysisArray InventoryAnalysis {
+            get {
+                return this.inventoryAnalysisField;
+            }
+            set {
+                this.inventoryAnalysisField = value;
+            }
+        }
+        
+        public clsMedianSalesArray MedianSales {
+            get {
+                return this.medianSalesField;
+            }
+            set {
+                this.medianSalesField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://1004mc.branevik.com/")]
+    public partial class clsInventoryAnalysisArray {
+        
+        private clsAnalysisArray months1To3Field;
+        
+        private clsAnalysisArray months4To6Field;
+        
+        private clsAnalysisArray months7To12Field;
+        
+        public clsAnalysisArray Months1To3 {
+            get {
+                return this.months1To3Field;
+            }
+            set {
+                this.months1To3Field = value;
+            }
+        }
+        
+        public clsAnalysisArray Months4To6 {
+            get {
+                return this.months4To6Field;
+            }
+            set {
+                this.months4To6Field = value;
+            }
+        }
+        
+        public clsAnalysisArray Months7To12 {
+            get {
+                return this.months7To12Field;
+            }
+            set {
+                this.months7To12Field = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://1004mc.branevik.com/")]
+    public partial class clsAnalysisArray {
+        
+        private int soldField;
+        
+        private float absorption_rateField;
+        
+        private int activeField;
+        
+        private float months_of_supplyField;
+        
+        public int sold {
+            get {
+                return this.soldField;
+            }
+            set {
+                this.soldField = value;
+            }
+        }
+        
+        public float absorption_rate {
+            get {
+                return this.absorption_rateField;
+            }
+            set {
+                this.absorption_rateField = value;
+            }
+        }
+        
+        public int active {
+            get {
+                return this.activeField;
+            }
+            set {
+                this.activeField = value;
+            }
+        }
+        
+        public float months_of_supply {
+            get {
+                return this.months_of_supplyField;
+            }
+            set {
+                this.months_of_supplyField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://1004mc.branevik.com/")]
+    public partial class clsMedianSalesArray {
+        
+        private clsMedianSalesArrayItem months1To3Field;
+        
+        private clsMedianSalesArrayItem months4To6Field;
+        
+        private clsMedianSalesArrayItem months7To12Field;
+        
+        public clsMedianSalesArrayItem Months1To3 {
+            get {
+                return this.months1To3Field;
+            }
+            set {
+                this.months1To3Field = value;
+            }
+        }
+        
+        public clsMedianSalesArrayItem Months4To6 {
+            get {
+                return this.months4To6Field;
+            }
+            set {
+                this.months4To6Field = value;
+            }
+        }
+        
+        public clsMedianSalesArrayItem Months7To12 {
+            get {
+                return this.months7To12Field;
+            }
+            set {
+                this.months7To12Field = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://1004mc.branevik.com/")]
+    public partial class clsMedianSalesArrayItem {
+        
+        private float sale_pricesField;
+        
+        private float real_domsField;
+        
+        private int list_pricesField;
+        
+        private float listing_daysField;
+        
+        private float ratiosField;
+        
+        public float sale_prices {
+            get {
+                return this.sale_pricesField;
+            }
+            set {
+                this.sale_pricesField = value;
+            }
+        }
+        
+        public float real_doms {
+            get {
+                return this.real_domsField;
+            }
+            set {
+                this.real_domsField = value;
+            }
+        }
+        
+        public int list_prices {
+            get {
+                return this.list_pricesField;
+            }
+            set {
+                this.list_pricesField = value;
+            }
+        }
+        
+        public float listing_days {
+            get {
+                return this.listing_daysField;
+            }
+            set {
+                this.listing_daysField = value;
+            }
+        }
+        
+        public float ratios {
+            get {
+                return this.ratiosField;
+            }
+            set {
+                this.ratiosField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://1004mc.branevik.com/")]
+    public partial class clsCondoResultsArray {
+        
+        private clsInventoryAnalysisArray inventoryAnalysisField;
+        
+        public clsInventoryAnalysisArray InventoryAnalysis {
+            get {
+                return this.inventoryAnalysisField;
+            }
+            set {
+                this.inventoryAnalysisField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://1004mc.branevik.com/")]
+    public partial class clsGraphArrayItem {
+        
+        private string titleField;
+        
+        private string commentsField;
+        
+        private string chartField;
+        
+        public string title {
+            get {
+                return this.titleField;
+            }
+            set {
+                this.titleField = value;
+            }
+        }
+        
+        public string comments {
+            get {
+                return this.commentsField;
+            }
+            set {
+                this.commentsField = value;
+            }
+        }
+        
+        public string chart {
+            get {
+                return this.chartField;
+            }
+            set {
+                this.chartField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    public delegate void GetMlsDirectoryStatesListingCompletedEventHandler(object sender, GetMlsDirectoryStatesListingCompletedEventArgs e);
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class GetMlsDirectoryStatesListingCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal GetMlsDirectoryStatesListingCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public GetMlsDirectoryStatesListingResult Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((GetMlsDirectoryStatesListingResult)(this.results[0]));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    public delegate void GetMlsDirectoryListingCompletedEventHandler(object sender, GetMlsDirectoryListingCompletedEventArgs e);
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class GetMlsDirectoryListingCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal GetMlsDirectoryListingCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public GetMlsDirectoryListingResult Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((GetMlsDirectoryListingResult)(this.results[0]));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    public delegate void CreateMarketConditionReportCompletedEventHandler(object sender, CreateMarketConditionReportCompletedEventArgs e);
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class CreateMarketConditionReportCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal CreateMarketConditionReportCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public CreateMarketConditionReportResult Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((CreateMarketConditionReportResult)(this.results[0]));
+            }
+        }
+    }
 }
