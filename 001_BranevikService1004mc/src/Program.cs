@@ -38,8 +38,8 @@ namespace Branevik.Service1004mc
 			float traVersion = TraUtility.GetTraVersionAsFloat(settings.TraSettings);
 			if(!TraUtility.IsRunning() || traVersion < settings.MinTraVersion)
 			{
-				string msg = string.Format("{0} requires {1} version {2} or later to be running.",
-					settings.VendorInfo.ProductName, settings.VendorInfo.TraProductName, settings.MinTraVersion);
+				string msg = string.Format("{0} requires TRA version {1} or later to be running.",
+					settings.VendorInfo.ProductName, settings.MinTraVersion);
 				GuiUtility.ShowInfoDialog(null, msg);
 				return;
 			}

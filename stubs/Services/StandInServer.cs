@@ -17,6 +17,7 @@ namespace Branevik.StandIn.Services
 		private static readonly XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/";
 		private readonly HttpListener listener = new HttpListener();
 		private readonly Mc1004Service mc1004;
+		private readonly RiskMeterService riskMeter;
 		public readonly int Port;
 
 		/// <summary>
@@ -36,6 +37,7 @@ namespace Branevik.StandIn.Services
 		{
 			Port = port != 0 ? port : FreePort();
 			mc1004 = new Mc1004Service(new Accounts(Path.Combine(dataDir, "accounts.csv")), Path.Combine(dataDir, "mls-directory.csv"));
+			riskMeter = new RiskMeterService(new Accounts(Path.Combine(dataDir, "accounts.csv")), dataDir, () => BaseUrl);
 			listener.Prefixes.Add(BaseUrl);
 			listener.Start();
 			Thread loop = new Thread(Listen);
@@ -69,7 +71,10 @@ namespace Branevik.StandIn.Services
 			try
 			{
 				Thread.Sleep(Delay);
+				byte[] map = path.StartsWith("/maps/") ? riskMeter.GetMap(Path.GetFileNameWithoutExtension(path)) : null;
 				if(path == "/1004mc/service.asmx") Answer(context, mc1004.Namespace, mc1004.Invoke);
+				else if(path == "/riskmeter/service.asmx") Answer(context, riskMeter.Namespace, riskMeter.Invoke);
+				else if(map != null) Send(context, 200, "image/png", map);
 				else Send(context, 404, "text/plain", Encoding.UTF8.GetBytes("not found"));
 			}
 			catch(Exception e)

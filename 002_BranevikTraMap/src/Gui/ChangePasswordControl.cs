@@ -4,8 +4,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Branevik.Lib.Util;
-using Branevik.Lib.Gui;
-using Branevik.RiskMeterProxyClient;
+using Branevik.Lib.WindowsUI.Control;
+using Branevik.TraMap.RiskMeterProxyClient;
 
 namespace Branevik.TraMap.Gui
 {
@@ -242,7 +242,7 @@ namespace Branevik.TraMap.Gui
             get { return false; }
         }
 
-        public override bool SupportsChangeLogin
+        public bool SupportsChangeLogin
         {
             get { return true; }
         }
@@ -252,17 +252,17 @@ namespace Branevik.TraMap.Gui
             get { return false; }
         }
 
-        public override bool SupportsChangePassword
+        public bool SupportsChangePassword
         {
             get { return false; }
         }
 
-        public override bool SupportsChangePasswordRecovery
+        public bool SupportsChangePasswordRecovery
         {
             get { return false; }
         }
 
-        public override bool ShowOnlyOnce
+        public bool ShowOnlyOnce
         {
             get { return true; }
         }
@@ -310,7 +310,7 @@ namespace Branevik.TraMap.Gui
 				
                 TraMapConfig tempSettings = owner.TraMapSettings;
                 RiskMeterProxyClientConfig config = new RiskMeterProxyClientConfig(
-                    usernameInput, oldPasswordHashed, tempSettings.ServiceUrl, tempSettings.TimeOut);
+                    usernameInput, oldPasswordHashed, tempSettings.ServiceUrl, tempSettings.TimeOut, owner.TraSettings.Proxy);
 				
                 ChangePasswordInput input =
                     new ChangePasswordInput(config, newPasswordHashed);

@@ -4,10 +4,8 @@ using Branevik.TraMap.WebService;
 using Branevik.Lib.Net;
 
 using Encoding = System.Text.Encoding;
-using ServiceException = Branevik.TraMap.WebService.ServiceException;
 
 using System.IO.Compression;
-using Branevik.Lib.IO;
 
 namespace Branevik.TraMap.RiskMeterProxyClient
 {

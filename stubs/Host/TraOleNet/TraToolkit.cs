@@ -23,6 +23,33 @@ namespace Branevik.Lib.Tra.TraOleNet
 			this.report = reportName == null ? null : new IniFile(reportName);
 		}
 
+		/// <summary>
+		/// The subject's street line and city line from the report's own form.
+		/// </summary>
+		public string[] GetSubjectAddress()
+		{
+			if(report == null) return new[] { string.Empty, string.Empty };
+			string form = report.GetPrivateProfileString("Report", "Type", string.Empty);
+			return new[]
+			{
+				report.GetPrivateProfileString(form, "SUBJECT_ADDRESS", string.Empty),
+				report.GetPrivateProfileString(form, "SUBJECT_CITY_STATE_ZIP", string.Empty)
+			};
+		}
+
+		public void SetCell(string form, string cellId, string value)
+		{
+			report.WritePrivateProfileString(form, cellId, value);
+		}
+
+		/// <summary>
+		/// Puts the image file into the report's image cell.
+		/// </summary>
+		public void SetImage(string imageId, string fileName)
+		{
+			report.WritePrivateProfileString("Images", imageId, fileName);
+		}
+
 		public void Dispose()
 		{
 		}

@@ -1,0 +1,4 @@
+namespace Branevik.Lib.WindowsUI.Control
+{
+	public delegate T ArglessGenericMethod<T>();
+}
