@@ -66,6 +66,37 @@ namespace Branevik.Tests.Support
 			get { return Form.StatusBarText; }
 		}
 
+		/// <summary>
+		/// Logs in from the Login step and returns the Address step.
+		/// </summary>
+		public AddressControl ToAddress()
+		{
+			Next();
+			return (AddressControl)Current;
+		}
+
+		/// <summary>
+		/// Fills the address fields of the Address step.
+		/// </summary>
+		public void Address(string street, string city, string state, string zip)
+		{
+			Field<TextBox>("streetTextBox").Text = street;
+			Field<TextBox>("cityTextBox").Text = city;
+			Field<TextBox>("stateTextBox").Text = state;
+			Field<TextBox>("zipTextBox").Text = zip;
+		}
+
+		/// <summary>
+		/// From the Login step to the Label Image step of the subject's address.
+		/// </summary>
+		public EditImageControl ToLabelImage()
+		{
+			ToAddress();
+			Address("1200 Harbor Street", "Springfield", "IL", "62701");
+			Next();
+			return (EditImageControl)Current;
+		}
+
 		public void Dispose()
 		{
 			Form.Dispose();

@@ -14,7 +14,8 @@ namespace Branevik.Tests.Support
 {
 	/// <summary>
 	/// Runs every test body on one long-lived STA thread, the program's UI thread, answers the
-	/// message boxes the code under test shows (keeping their texts), and sets up a host folder.
+	/// message boxes (keeping their texts) and file dialogs (with OK) the code under test shows,
+	/// and sets up a host folder.
 	/// </summary>
 	public static class Ui
 	{
@@ -65,10 +66,18 @@ namespace Branevik.Tests.Support
 		{
 			foreach(Form f in OpenForms())
 			{
-				if(f.GetType().Name != "MessageBoxForm" || !f.Visible) continue;
-				Messages.Add(Get<string>(f, "msgbox_text"));
-				f.DialogResult = DialogResult.OK;
-				f.Close();
+				if(!f.Visible) continue;
+				if(f.GetType().Name == "DialogForm")
+				{
+					// a file dialog takes the file name it was given
+					Get<Button>(Get<object>(f, "owner"), "openSaveButton").PerformClick();
+				}
+				else if(f.GetType().Name == "MessageBoxForm")
+				{
+					Messages.Add(Get<string>(f, "msgbox_text"));
+					f.DialogResult = DialogResult.OK;
+					f.Close();
+				}
 			}
 		}
 

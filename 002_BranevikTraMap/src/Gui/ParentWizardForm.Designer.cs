@@ -78,7 +78,7 @@ namespace Branevik.TraMap.Gui
 			this.splitContainer.Panel1.Controls.Add(this.stepPanel);
 			this.splitContainer.Panel2.Controls.Add(this.secondaryPanel);
 			this.splitContainer.Size = new System.Drawing.Size(884, 480);
-			this.splitContainer.SplitterDistance = 310;
+			this.splitContainer.SplitterDistance = 360;
 			// 
 			// stepPanel
 			// 
