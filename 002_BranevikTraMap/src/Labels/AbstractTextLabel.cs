@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace Branevik.TraMap.Labels
@@ -52,6 +53,20 @@ namespace Branevik.TraMap.Labels
 		{
 			Size size = TextRenderer.MeasureText(s.Length == 0 ? " " : s, LabelFont);
 			return new Size(size.Width, size.Height);
+		}
+
+		/// <summary>
+		/// Fills and outlines the shape, with the text in the middle of it.
+		/// </summary>
+		protected override void PaintShape(Graphics g, SolidBrush brush, Pen pen)
+		{
+			using(GraphicsPath path = CreateShape())
+			using(SolidBrush fill = new SolidBrush(BackgroundColor))
+			{
+				g.FillPath(fill, path);
+				g.DrawPath(pen, path);
+				DrawCenteredText(g, brush, Rectangle.Round(path.GetBounds()));
+			}
 		}
 
 		protected void DrawCenteredText(Graphics g, Brush brush, Rectangle area)

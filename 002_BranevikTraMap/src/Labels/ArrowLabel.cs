@@ -61,7 +61,7 @@ namespace Branevik.TraMap.Labels
 				g.FillPath(fill, path);
 				g.DrawPath(pen, path);
 			}
-			// the text reads along the shaft
+			// the text reads along the shaft, not across it
 			Rectangle shaft = Shaft;
 			GraphicsState state = g.Save();
 			g.TranslateTransform(shaft.Left + shaft.Width / 2f, shaft.Top + shaft.Height / 2f);

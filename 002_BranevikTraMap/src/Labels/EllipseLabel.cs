@@ -40,16 +40,5 @@ namespace Branevik.TraMap.Labels
 			path.AddEllipse(Bounds);
 			return path;
 		}
-
-		protected override void PaintShape(Graphics g, SolidBrush brush, Pen pen)
-		{
-			Rectangle bounds = Bounds;
-			using(SolidBrush fill = new SolidBrush(BackgroundColor))
-			{
-				g.FillEllipse(fill, bounds);
-			}
-			g.DrawEllipse(pen, bounds);
-			DrawCenteredText(g, brush, bounds);
-		}
 	}
 }

@@ -48,16 +48,5 @@ namespace Branevik.TraMap.Labels
 			path.AddRectangle(Bounds);
 			return path;
 		}
-
-		protected override void PaintShape(Graphics g, SolidBrush brush, Pen pen)
-		{
-			Rectangle bounds = Bounds;
-			using(SolidBrush fill = new SolidBrush(BackgroundColor))
-			{
-				g.FillRectangle(fill, bounds);
-			}
-			g.DrawRectangle(pen, bounds);
-			DrawCenteredText(g, brush, bounds);
-		}
 	}
 }
