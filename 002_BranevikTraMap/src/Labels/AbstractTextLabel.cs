@@ -51,8 +51,7 @@ namespace Branevik.TraMap.Labels
 
 		protected Size MeasureText(string s)
 		{
-			Size size = TextRenderer.MeasureText(s.Length == 0 ? " " : s, LabelFont);
-			return new Size(size.Width, size.Height);
+			return TextRenderer.MeasureText(s.Length == 0 ? " " : s, LabelFont);
 		}
 
 		/// <summary>

@@ -88,7 +88,7 @@ namespace Branevik.TraMap.Labels
 		{
 			get
 			{
-				Size text = TextRenderer.MeasureText(Content.Length == 0 ? " " : Content, LabelFont);
+				Size text = MeasureText(Content);
 				return new Rectangle(Position, new Size(Math.Max((int)(100 * Scale), text.Width + 12), text.Height + 10));
 			}
 		}
