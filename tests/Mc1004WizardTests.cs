@@ -225,6 +225,7 @@ namespace Branevik.Tests
 			Assert.StartsWith("9 sales in the 12 months before 2026-06-30", report.GetPrivateProfileString("1004MC", "1004MC_SUMMARY_OF_ABOVE", null));
 			Assert.Equal("Total Sales", report.GetPrivateProfileString("MAC", "MAC_TITLE_1", null));
 			Assert.Equal("months 7-12: 4; months 4-6: 2; months 1-3: 3", report.GetPrivateProfileString("MAC", "MAC_TEXT_1", null));
+			Assert.Equal("months 7-12: 0.67; months 4-6: 0.67; months 1-3: 1", report.GetPrivateProfileString("MAC", "MAC_TEXT_2", null));
 			for(int i = 1; i <= 5; i++)
 			{
 				string image = report.GetPrivateProfileString("Images", "MAC_IMAGE" + i, null);

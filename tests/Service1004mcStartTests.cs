@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Branevik.Lib.Deprecated;
 using Branevik.Service1004mc;
@@ -20,6 +21,8 @@ namespace Branevik.Tests
 			{
 				Program.Main();
 				Assert.Equal(new[] { "No valid license for the 1004MC Service was found." }, Ui.Messages);
+				// the message boxes' caption, the program's product name
+				Assert.Equal(new AppHelper().VendorInfo.ProductName, typeof(Program).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product);
 				Assert.DoesNotContain(Ui.OpenForms(), f => f is WizardForm);
 			});
 		}

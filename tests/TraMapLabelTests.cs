@@ -196,41 +196,47 @@ namespace Branevik.Tests
 		[InlineData("map", 9, "Jpeg")]
 		public void TheImageFormatComesFromTheExtensionElseTheFilter(string name, int filterIndex, string format)
 		{
-			using(ImageEditor editor = new ImageEditor(null, -1, false, null))
-			using(SaveFileDialog dialog = new SaveFileDialog())
+			Ui.Run(() =>
 			{
-				dialog.FileName = name;
-				dialog.FilterIndex = filterIndex;
-				ImageFormat chosen = (ImageFormat)typeof(ImageEditor).GetMethod("GetSelectedImageFormat", BindingFlags.Instance | BindingFlags.NonPublic)
-					.Invoke(editor, new object[] { dialog });
-				Assert.Equal(format, chosen.ToString());
-			}
+				using(ImageEditor editor = new ImageEditor(null, -1, false, null))
+				using(SaveFileDialog dialog = new SaveFileDialog())
+				{
+					dialog.FileName = name;
+					dialog.FilterIndex = filterIndex;
+					ImageFormat chosen = (ImageFormat)typeof(ImageEditor).GetMethod("GetSelectedImageFormat", BindingFlags.Instance | BindingFlags.NonPublic)
+						.Invoke(editor, new object[] { dialog });
+					Assert.Equal(format, chosen.ToString());
+				}
+			});
 		}
 
 		[Fact]
 		public void TheLatestOrSelectedLabelIsHitFirst()
 		{
-			using(ImageEditor editor = new ImageEditor(new Bitmap(200, 100), -1, true, null))
+			Ui.Run(() =>
 			{
-				RectangleLabel under = new RectangleLabel(60, RectangleLabelPosition.None);
-				EllipseLabel over = new EllipseLabel(60, 30);
-				under.Position = over.Position = new Point(100, 50);
-				editor.AddPositionable(under);
-				editor.AddPositionable(over);
-				Assert.Same(over, editor.GetPositionable(new Point(100, 50)));
-				Assert.Same(under, editor.GetPositionable(new Point(71, 42)));
-				Assert.Null(editor.GetPositionable(new Point(10, 10)));
-				editor.SelectedLabel = under;
-				Assert.Same(under, editor.GetPositionable(new Point(100, 50)));
-			}
+				using(ImageEditor editor = new ImageEditor(new Bitmap(200, 100), -1, true, null))
+				{
+					RectangleLabel under = new RectangleLabel(60, RectangleLabelPosition.None);
+					EllipseLabel over = new EllipseLabel(60, 30);
+					under.Position = over.Position = new Point(100, 50);
+					editor.AddPositionable(under);
+					editor.AddPositionable(over);
+					Assert.Same(over, editor.GetPositionable(new Point(100, 50)));
+					Assert.Same(under, editor.GetPositionable(new Point(71, 42)));
+					Assert.Null(editor.GetPositionable(new Point(10, 10)));
+					editor.SelectedLabel = under;
+					Assert.Same(under, editor.GetPositionable(new Point(100, 50)));
+				}
+			});
 		}
 
 		[Fact]
 		public void TheLegendTakesAsManyRowsAsItsColumnsNeed()
 		{
-			Assert.Equal(4 * 14 + 8, RiskmeterFloodLegendLabel.CalculateLegendHeight(480));
+			Assert.Equal(6 * 14 + 8, RiskmeterFloodLegendLabel.CalculateLegendHeight(480));
 			Assert.Equal(12 * 14 + 8, RiskmeterFloodLegendLabel.CalculateLegendHeight(100));
-			Assert.Equal(2 * 14 + 8, RiskmeterFloodLegendLabel.CalculateLegendHeight(1000));
+			Assert.Equal(3 * 14 + 8, RiskmeterFloodLegendLabel.CalculateLegendHeight(1000));
 		}
 	}
 }

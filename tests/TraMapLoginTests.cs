@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Branevik.Lib.Util;
 using Branevik.TraMap;
@@ -21,6 +23,8 @@ namespace Branevik.Tests
 			{
 				Init.Main();
 				Assert.Equal(new[] { "No valid license for TRA Flood Maps was found." }, Ui.Messages);
+				// the message boxes' caption, the program's product name
+				Assert.Equal(new AppVariables().VendorInfo.ProductName, typeof(Init).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product);
 				Ui.Messages.Clear();
 				File.Delete(Path.Combine(Environment.GetEnvironmentVariable("TRA_DIR"), "tra.ini"));
 				Init.Main();
@@ -135,6 +139,28 @@ namespace Branevik.Tests
 					Assert.IsType<LoginControl>(w.Current);
 				}
 			});
+		}
+
+		[Fact]
+		public void WhatTheFrameSavesComesBackOnTheNextStart()
+		{
+			string home = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			Func<string, string> start = size =>
+			{
+				ProcessStartInfo info = new ProcessStartInfo("mono", typeof(Start).Assembly.Location + " " + size);
+				info.UseShellExecute = false;
+				info.RedirectStandardOutput = true;
+				info.EnvironmentVariables["HOME"] = home;
+				info.EnvironmentVariables.Remove("XDG_DATA_HOME");
+				using(Process process = Process.Start(info))
+				{
+					string output = process.StandardOutput.ReadToEnd().Trim();
+					process.WaitForExit();
+					return output;
+				}
+			};
+			Assert.Equal("|False|AddressControl|{Width=900, Height=640}", start("1000 700"));
+			Assert.Equal("appraiser|True|AddressControl|{Width=1000, Height=700}", start("900 640"));
 		}
 
 		[Fact]

@@ -36,14 +36,14 @@ namespace Branevik.StandIn.Services
 			public List<Listing> Sold;
 			public List<Listing> Active;
 
-			public float Absorption
+			public double Absorption
 			{
-				get { return (float)Math.Round((double)Sold.Count / Months, 2); }
+				get { return Math.Round((double)Sold.Count / Months, 2); }
 			}
 
-			public float MonthsOfSupply
+			public double MonthsOfSupply
 			{
-				get { return Sold.Count == 0 ? 0f : (float)Math.Round(Active.Count / ((double)Sold.Count / Months), 2); }
+				get { return Sold.Count == 0 ? 0 : Math.Round(Active.Count / ((double)Sold.Count / Months), 2); }
 			}
 		}
 
@@ -187,7 +187,7 @@ namespace Branevik.StandIn.Services
 			return Math.Round(sorted.Count % 2 == 1 ? sorted[mid] : (sorted[mid - 1] + sorted[mid]) / 2, 2);
 		}
 
-		private static string Trend(float supplyBefore, float supplyNow)
+		private static string Trend(double supplyBefore, double supplyNow)
 		{
 			if(supplyNow < supplyBefore * 0.9) return "increasing";
 			if(supplyNow > supplyBefore * 1.1) return "declining";

@@ -12,8 +12,8 @@ namespace Branevik.Tests.Support
 {
 	/// <summary>
 	/// The flood-map wizard as Init builds it behind the licence, whose user and password hash
-	/// it takes, against the service stand-in on a free port and a new host folder. Made inside
-	/// Ui.Run.
+	/// it takes, against the service stand-in on a free port and a new host folder, from the
+	/// default settings unless told to keep the saved ones. Made inside Ui.Run.
 	/// </summary>
 	public class MapWizard : IDisposable
 	{
@@ -22,11 +22,11 @@ namespace Branevik.Tests.Support
 		public readonly TraMapConfig Config;
 		public readonly ParentWizardForm Form;
 
-		public MapWizard(string user = "appraiser", bool traVersionOK = true)
+		public MapWizard(string user = "appraiser", bool traVersionOK = true, bool defaults = true)
 		{
 			Report = Ui.NewHostFolder();
 			Server = new StandInServer(0, McWizard.Data);
-			Settings.Default.Reset();
+			if(defaults) Settings.Default.Reset();
 			Settings.Default["ServiceUrl"] = Server.BaseUrl + "riskmeter/Service.asmx";
 			AppVariables settings = new AppVariables();
 			TraConfig traConfig = new TraConfig();

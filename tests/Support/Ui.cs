@@ -69,8 +69,10 @@ namespace Branevik.Tests.Support
 				if(!f.Visible) continue;
 				if(f.GetType().Name == "DialogForm")
 				{
-					// a file dialog takes the file name it was given
-					Get<Button>(Get<object>(f, "owner"), "openSaveButton").PerformClick();
+					// a file dialog takes the file name it was given once it has read its folder
+					object dialog = Get<object>(f, "owner");
+					Thread reading = Get<Thread>(Get<object>(dialog, "vfs"), "worker");
+					if(reading == null || !reading.IsAlive) Get<Button>(dialog, "openSaveButton").PerformClick();
 				}
 				else if(f.GetType().Name == "MessageBoxForm")
 				{

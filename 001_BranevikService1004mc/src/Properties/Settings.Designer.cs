@@ -24,7 +24,7 @@ namespace Branevik.Service1004mc.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://support-site.example/support.php?s=online&amp;id=1057")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://support-site.example/support.php?s=online&id=1057")]
         public string HelpUrl {
             get {
                 return ((string)(this["HelpUrl"]));

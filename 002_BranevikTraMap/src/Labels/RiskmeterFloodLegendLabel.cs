@@ -11,7 +11,7 @@ namespace Branevik.TraMap.Labels
 	/// </summary>
 	public class RiskmeterFloodLegendLabel : AbstractLabel
 	{
-		private const int ColumnWidth = 160;
+		private const int ColumnWidth = 240;
 		private const int RowHeight = 14;
 		private const int Padding = 4;
 
