@@ -184,17 +184,7 @@ namespace Branevik.Service1004mc.Util
 
 		public static void HandleException(System.Windows.Forms.IWin32Window owner, Exception e)
 		{
-			string message = null;
-			// SOAP faults get a prefix so the user can tell a service-side error from a local one.
-			if(e is System.Web.Services.Protocols.SoapException)
-			{
-				message = string.Format("BRANEVIK Service Error:  {0}", e.Message);
-			}
-			else
-			{
-				message = e.Message;
-			}
-			GuiUtility.ShowErrorDialog(owner, message);
+			GuiUtility.ShowExceptionDialog(owner, e);
 		}
 		public AppHelper() : base("2009", 9.1f)
 		{
