@@ -173,6 +173,11 @@ namespace Branevik.Tests
 			Assert.Equal("200", test.CensusTract);
 			Assert.Equal("2002-04-15", test.PanelDate);
 
+			proxy.CensusTract = "17167000005";
+			Assert.Equal(".05", new RiskMeterFloodTest(proxy).CensusTract);
+			proxy.CensusTract = "17167000000";
+			Assert.Equal("", new RiskMeterFloodTest(proxy).CensusTract);
+
 			proxy.CdErrors = "No flood data";
 			Assert.Equal("unknown", new RiskMeterFloodTest(proxy).Zone);
 		}

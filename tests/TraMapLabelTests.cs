@@ -232,6 +232,27 @@ namespace Branevik.Tests
 		}
 
 		[Fact]
+		public void ZoneDataBuildsTheLegendOnlyOnAnImageWithALegendArea()
+		{
+			Ui.Run(() =>
+			{
+				LegendFloodZoneData data = new LegendFloodZoneData("A", "", "", "", "", "", "", "", "", "", "", "");
+				using(ImageEditor editor = new ImageEditor(null, 50, true, null))
+				{
+					editor.ZoneData = data;
+					Assert.Empty(Labels(editor));
+					editor.Image = new Bitmap(200, 100);
+					Assert.Equal(new Point(0, 100), Assert.IsType<RiskmeterFloodLegendLabel>(Labels(editor)[0]).Position);
+				}
+				using(ImageEditor editor = new ImageEditor(new Bitmap(200, 100), -1, true, null))
+				{
+					editor.ZoneData = data;
+					Assert.IsType<CompassLabel>(Assert.Single(Labels(editor)));
+				}
+			});
+		}
+
+		[Fact]
 		public void TheLegendTakesAsManyRowsAsItsColumnsNeed()
 		{
 			Assert.Equal(6 * 14 + 8, RiskmeterFloodLegendLabel.CalculateLegendHeight(480));

@@ -370,7 +370,7 @@ namespace Branevik.TraMap.Gui
 
         /// <summary>
         /// Only owned resources are released here. Setting LabelCount to 0 then takes this
-        /// control's labels off the owner's total.
+        /// control's labels off the owner's total, on an explicit Dispose only.
         /// </summary>
         protected override void Dispose( bool disposing )
         {
@@ -406,9 +406,8 @@ namespace Branevik.TraMap.Gui
                 }
                 if( components != null )
                     components.Dispose();
+                LabelCount = 0;
             }
-            // This runs even on the finalizer path, so the owner's total is also reduced there.
-            LabelCount = 0;
             base.Dispose( disposing );
         }
 

@@ -26,11 +26,12 @@ namespace Branevik.TraMap.Gui
             set
             {
                 // Assigning the legend data only rebuilds the legend when the value differs, or
-                // when no data was set before.
+                // when no data was set before, and only on an image with a legend area; else the
+                // next image picks the data up.
                 if (zoneDataValue == null || !(zoneDataValue.Equals(value)))
                 {
                     zoneDataValue = value;
-                    RefreshLegend();
+                    if (Image != null && legendHeight != -1) RefreshLegend();
                 }
             }
         }
@@ -157,7 +158,7 @@ namespace Branevik.TraMap.Gui
 
         private void AddCompass()
         {
-            int totalHeight = Image.Height + legendHeight;
+            int totalHeight = Image.Height + (legendHeight != -1 ? legendHeight : 0);
             ImageBoundingBox.Size = new Size(Image.Width, totalHeight);
             CompassLabel l = new CompassLabel(0.25f);
             // Places the compass 25 px from the right edge and 43 px above the bottom of the

@@ -125,14 +125,12 @@ namespace Branevik.TraMap.RiskMeterProxyClient
             // Only 11-character values are reformatted: the first five characters are dropped and
             // leading zeros are trimmed from the rest. The last two digits become a decimal part
             // unless they are "00", e.g. "08093020000" gives "200" and "08093020012" gives
-            // "200.12".
+            // "200.12". Trimming keeps at least the last two digits: "17167000005" gives ".05".
             string safeCensusTract = StringUtility.ConvertNullToEmptyString(unparsedData);
             if ( safeCensusTract.Length == 11 )
             {
                 string tempTract = safeCensusTract.Substring(5);
-                string gobbled = tempTract.TrimStart( new char[]{ '0'} ) ;
-                // If trimming leaves fewer than two characters, for example when all six tract
-                // digits are zero, this goes negative and Substring throws.
+                string gobbled = tempTract.TrimStart( new char[]{ '0'} ).PadLeft( 2, '0' ) ;
                 int lastTwoLength = gobbled.Length - 2;
                 string tract = gobbled.Substring(0, lastTwoLength);
                 string lastTwoChars = gobbled.Substring( lastTwoLength );
