@@ -29,22 +29,22 @@ namespace Branevik.Service1004mc.Gui
 		{
             this.descriptionlabel = new System.Windows.Forms.Label();
             this.readyLabel = new System.Windows.Forms.Label();
-            System.Windows.Forms.Panel panel = new System.Windows.Forms.Panel();
-            System.Windows.Forms.Label sectionTitleLabel = new System.Windows.Forms.Label();
+            System.Windows.Forms.Panel headingPanel = new System.Windows.Forms.Panel();
+            System.Windows.Forms.Label titleLabel = new System.Windows.Forms.Label();
             System.Windows.Forms.Label analyzeLabel = new System.Windows.Forms.Label();
-            panel.SuspendLayout();
+            headingPanel.SuspendLayout();
             this.SuspendLayout();
             // 
             // headingPanel
             // 
-            panel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-            panel.BackColor = System.Drawing.Color.White;
-            panel.Controls.Add(this.descriptionlabel);
-            panel.Controls.Add(sectionTitleLabel);
-            panel.Location = new System.Drawing.Point(0, 0);
-            panel.Name = "headingPanel";
-            panel.Size = new System.Drawing.Size(477, 62);
-            panel.TabIndex = 3;
+            headingPanel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            headingPanel.BackColor = System.Drawing.Color.White;
+            headingPanel.Controls.Add(this.descriptionlabel);
+            headingPanel.Controls.Add(titleLabel);
+            headingPanel.Location = new System.Drawing.Point(0, 0);
+            headingPanel.Name = "headingPanel";
+            headingPanel.Size = new System.Drawing.Size(477, 62);
+            headingPanel.TabIndex = 3;
             // 
             // descriptionlabel
             // 
@@ -57,13 +57,13 @@ namespace Branevik.Service1004mc.Gui
             // 
             // titleLabel
             // 
-            sectionTitleLabel.AutoSize = true;
-            sectionTitleLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            sectionTitleLabel.Location = new System.Drawing.Point(3, 10);
-            sectionTitleLabel.Name = "titleLabel";
-            sectionTitleLabel.Size = new System.Drawing.Size(110, 13);
-            sectionTitleLabel.TabIndex = 0;
-            sectionTitleLabel.Text = "Ready To Analyze";
+            titleLabel.AutoSize = true;
+            titleLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            titleLabel.Location = new System.Drawing.Point(3, 10);
+            titleLabel.Name = "titleLabel";
+            titleLabel.Size = new System.Drawing.Size(110, 13);
+            titleLabel.TabIndex = 0;
+            titleLabel.Text = "Ready To Analyze";
             // 
             // analyzeLabel
             // 
@@ -93,10 +93,10 @@ namespace Branevik.Service1004mc.Gui
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.Controls.Add(analyzeLabel);
             this.Controls.Add(this.readyLabel);
-            this.Controls.Add(panel);
+            this.Controls.Add(headingPanel);
             this.Name = "AnalyzeWizardControl";
-            panel.ResumeLayout(false);
-            panel.PerformLayout();
+            headingPanel.ResumeLayout(false);
+            headingPanel.PerformLayout();
             this.ResumeLayout(false);
 
 		}

@@ -236,7 +236,7 @@ namespace Branevik.Service1004mc.Gui
 
             // The same values are also passed directly, so the upload page does not need to read
             // them back from settings.
-            WizardControlBase downloadControl = new UploadWizardControl(
+            WizardControlBase uploadControl = new UploadWizardControl(
                 this.settings
                 , this.traTool
                 , this.parentWizardForm
@@ -252,7 +252,7 @@ namespace Branevik.Service1004mc.Gui
 
             // This page is passed as the previous control, so Back returns here with the choices
             // still in the controls.
-            this.parentWizardForm.SetCurrentControl( downloadControl, false );        
+            this.parentWizardForm.SetCurrentControl( uploadControl, false );        
         }
 
         /// <summary>

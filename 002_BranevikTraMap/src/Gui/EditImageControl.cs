@@ -304,15 +304,15 @@ namespace Branevik.TraMap.Gui
         /// </summary>
         private static LegendFloodZoneData GetLegendZoneData(RiskMeterResult rmResult)
         {
-            RiskMeterFloodTest tol = rmResult.FloodTest;
+            RiskMeterFloodTest floodTest = rmResult.FloodTest;
             string longitude, latitude;
             longitude = rmResult.MapProxy.LocPtX.ToString();
             latitude = rmResult.MapProxy.LocPtY.ToString();
             LegendFloodZoneData zoneData = new LegendFloodZoneData(
-                tol.CommunityName, tol.Community, tol.Sfha, 
-                tol.Nearby, tol.Zone, tol.MapNumber, 
-                tol.PanelNumber, tol.PanelDate, tol.FIPS,
-                tol.CensusTract, longitude, latitude);
+                floodTest.CommunityName, floodTest.Community, floodTest.Sfha, 
+                floodTest.Nearby, floodTest.Zone, floodTest.MapNumber, 
+                floodTest.PanelNumber, floodTest.PanelDate, floodTest.FIPS,
+                floodTest.CensusTract, longitude, latitude);
             return zoneData;
         }
 
@@ -347,16 +347,16 @@ namespace Branevik.TraMap.Gui
 
             public FloodStats(RiskMeterResult rmResult)
             {
-                RiskMeterFloodTest tol = rmResult.FloodTest;
-                CommunityName = tol.CommunityName;
-                Community = tol.Community;
-                Sfha = tol.Sfha;
-                Within250Feet = tol.Nearby;
-                Zone = tol.Zone;
-                PanelNumber = tol.PanelNumber;
-                PanelDate = tol.PanelDate;
-                Fips = tol.FIPS;
-                CensusTract = tol.CensusTract;
+                RiskMeterFloodTest floodTest = rmResult.FloodTest;
+                CommunityName = floodTest.CommunityName;
+                Community = floodTest.Community;
+                Sfha = floodTest.Sfha;
+                Within250Feet = floodTest.Nearby;
+                Zone = floodTest.Zone;
+                PanelNumber = floodTest.PanelNumber;
+                PanelDate = floodTest.PanelDate;
+                Fips = floodTest.FIPS;
+                CensusTract = floodTest.CensusTract;
                 Longitude = rmResult.MapProxy.LocPtX.ToString();
                 Latitude = rmResult.MapProxy.LocPtY.ToString();
             }
