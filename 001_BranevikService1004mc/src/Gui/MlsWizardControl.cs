@@ -176,7 +176,7 @@ namespace Branevik.Service1004mc.Gui
 			: base(settings, traTool, parentWizardForm, previousControl, webService, customerId, passwordHash)
 		{
 			InitializeComponent();
-			this.statesDropDown.Items.AddRange((object[])mlsStates);
+			this.statesDropDown.Items.AddRange(mlsStates);
 		}
 
 		private MlsWizardControl()

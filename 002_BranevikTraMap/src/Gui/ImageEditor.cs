@@ -237,7 +237,7 @@ namespace Branevik.TraMap.Gui
             // reverse looping allows us to check for the topmost visible first
             for (int i = labels.Count - 1; i >= 0; i--)
             {
-                AbstractLabel toTest = (AbstractLabel)labels[i];
+                AbstractLabel toTest = labels[i];
                 if (toTest.ContainsPoint(p)) return toTest;
             }
             return null;
