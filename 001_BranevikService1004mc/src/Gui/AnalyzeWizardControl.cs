@@ -319,8 +319,7 @@ namespace Branevik.Service1004mc.Gui
 			if(textBase64 == null || textBase64.Length == 0) return "";
 
 			byte[] bytes = Convert.FromBase64String(textBase64);
-			string text = global::System.Text.Encoding.ASCII.GetString(bytes);
-			return text;
+			return global::System.Text.Encoding.ASCII.GetString(bytes);
 		}
 
 		private string ParseUnixDateString(string unixDateString)
@@ -329,8 +328,7 @@ namespace Branevik.Service1004mc.Gui
 			if(long.TryParse(unixDateString, out unixDate))
 			{
 				DateTime dateTime = MathUtility.ParseUnixTimeStamp(unixDate);
-				string dateString = dateTime.ToShortDateString();
-				return dateString;
+				return dateTime.ToShortDateString();
 			}
 			else
 			{

@@ -192,8 +192,7 @@ namespace Branevik.Service1004mc.Gui
             {
                 // .Date drops the time of day, so the search date is always midnight of the picked
                 // day.
-                DateTime value = this.analysisDatePicker.Value.Date;
-                return value;
+                return this.analysisDatePicker.Value.Date;
             }
         }
 
@@ -206,8 +205,7 @@ namespace Branevik.Service1004mc.Gui
             {
                 // Only the settled button is read. The unsettled button in the same group box is
                 // its complement.
-                bool value = this.settledRadioButton.Checked;
-                return value;
+                return this.settledRadioButton.Checked;
             }
         }
 
@@ -218,8 +216,7 @@ namespace Branevik.Service1004mc.Gui
         {
             get
             {
-                bool value = this.chartsCheckBox.Checked;
-                return value;
+                return this.chartsCheckBox.Checked;
             }
         }
 

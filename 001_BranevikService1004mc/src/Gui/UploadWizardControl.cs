@@ -224,8 +224,7 @@ namespace Branevik.Service1004mc.Gui
         {
             get
             {
-                string fileName = this.marketFileTextBox.Text.Trim();
-                return fileName;
+                return this.marketFileTextBox.Text.Trim();
             }
         }
 
@@ -233,8 +232,7 @@ namespace Branevik.Service1004mc.Gui
         {
             get
             {
-                string fileName = this.condoFileTextBox.Text.Trim();
-                return fileName;
+                return this.condoFileTextBox.Text.Trim();
             }
         }
 
@@ -395,16 +393,12 @@ namespace Branevik.Service1004mc.Gui
 
         private void marketBrowseButton_Click(object sender, EventArgs e)
         {
-	    OpenFileDialog openDialog = this.marketFileDialog;
-            TextBox fileTextBox = this.marketFileTextBox;
-	    this.csvBrowseHelper(openDialog, fileTextBox);
+            this.csvBrowseHelper(this.marketFileDialog, this.marketFileTextBox);
         }
 
         private void condoBrowseButton_Click(object sender, EventArgs e)
         {
-	    OpenFileDialog openDialog = this.condoFileDialog;
-            TextBox fileTextBox = this.condoFileTextBox;
-	    this.csvBrowseHelper(openDialog, fileTextBox);
+            this.csvBrowseHelper(this.condoFileDialog, this.condoFileTextBox);
         }
 
 	private void csvBrowseHelper(System.Windows.Forms.OpenFileDialog openDialog, System.Windows.Forms.TextBox fileTextBox)

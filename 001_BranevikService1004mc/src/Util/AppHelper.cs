@@ -33,8 +33,7 @@ namespace Branevik.Service1004mc.Util
 		{
 			get
 			{
-				string value = Branevik.Service1004mc.Properties.Settings.Default.HelpUrl;
-				return value;
+				return Branevik.Service1004mc.Properties.Settings.Default.HelpUrl;
 			}
 		}
 
@@ -56,8 +55,7 @@ namespace Branevik.Service1004mc.Util
 			{
 				// Written with the current culture's default format. A file written under one
 				// culture may not parse under another, and the getter then falls back to today.
-				string str = value.ToString();
-				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, LISTING_SEARCH_DATE_KEY, str);
+				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, LISTING_SEARCH_DATE_KEY, value.ToString());
 			}
 		}
 
@@ -76,8 +74,7 @@ namespace Branevik.Service1004mc.Util
 			}
 			set
 			{
-				string str = value.ToString();
-				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, COUNT_PENDING_SALES_KEY, str);
+				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, COUNT_PENDING_SALES_KEY, value.ToString());
 			}
 		}
 
@@ -97,8 +94,7 @@ namespace Branevik.Service1004mc.Util
 			}
 			set
 			{
-				string str = value.ToString();
-				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, TRANSFER_TO_MARKET_ANALYSIS_CHARTS_KEY, str);
+				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, TRANSFER_TO_MARKET_ANALYSIS_CHARTS_KEY, value.ToString());
 			}
 		}
 
@@ -106,13 +102,11 @@ namespace Branevik.Service1004mc.Util
 		{
 			get
 			{
-				string value = TraSettings.Config.GetPrivateProfileString(INI_CONFIG_SECTION, STATE_KEY, string.Empty);
-				return value;
+				return TraSettings.Config.GetPrivateProfileString(INI_CONFIG_SECTION, STATE_KEY, string.Empty);
 			}
 			set
 			{
-				string str = value;
-				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, STATE_KEY, str);
+				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, STATE_KEY, value);
 			}
 		}
 
@@ -120,13 +114,11 @@ namespace Branevik.Service1004mc.Util
 		{
 			get
 			{
-				string value = TraSettings.Config.GetPrivateProfileString(INI_CONFIG_SECTION, MLS_KEY, string.Empty);
-				return value;
+				return TraSettings.Config.GetPrivateProfileString(INI_CONFIG_SECTION, MLS_KEY, string.Empty);
 			}
 			set
 			{
-				string str = value;
-				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, MLS_KEY, str);
+				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, MLS_KEY, value);
 			}
 		}
 
@@ -145,8 +137,7 @@ namespace Branevik.Service1004mc.Util
 			}
 			set
 			{
-				string str = value;
-				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, MARKET_FILE_DIRECTORY_KEY, str);
+				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, MARKET_FILE_DIRECTORY_KEY, value);
 			}
 		}
 
@@ -163,8 +154,7 @@ namespace Branevik.Service1004mc.Util
 			}
 			set
 			{
-				string str = value;
-				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, CONDO_FILE_DIRECTORY_KEY, str);
+				TraSettings.Config.WritePrivateProfileString(INI_CONFIG_SECTION, CONDO_FILE_DIRECTORY_KEY, value);
 			}
 		}
 		#endregion
