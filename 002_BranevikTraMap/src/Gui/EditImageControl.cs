@@ -97,29 +97,25 @@ namespace Branevik.TraMap.Gui
         private Image CreateDetailsThumbnail()
         {
             DetailsLabel p = new DetailsLabel(1.0f, null, string.Empty, string.Empty, string.Empty, null, false);
-            Image thumbnail = CreateThumbnailHelper(p, 50, 40, 0.4f);
-            return thumbnail;
+            return CreateThumbnailHelper(p, 50, 40, 0.4f);
         }
 
         private Image CreateRectangleThumbnail()
         {
             RectangleLabel positionable = new RectangleLabel(45, RectangleLabelPosition.None);
-            Image thumbnail = CreateThumbnailHelper(positionable, 50, 25, 1.0f);
-			return thumbnail;
+            return CreateThumbnailHelper(positionable, 50, 25, 1.0f);
         }
 
         private Image CreateEllipseThumbnail()
         {
             EllipseLabel positionable = new EllipseLabel(43, 22);
-            Image thumbnail = CreateThumbnailHelper(positionable, 55, 27, 1.0f);
-			return thumbnail;
+            return CreateThumbnailHelper(positionable, 55, 27, 1.0f);
         }
 
         private Image CreateArrowThumbnail()
         {
             ArrowLabel positionable = new ArrowLabel(1.0f);
-            Image thumbnail = CreateThumbnailHelper(positionable, 50, 40, 0.35f);
-			return thumbnail;
+            return CreateThumbnailHelper(positionable, 50, 40, 0.35f);
         }
 
 		/// <summary>
@@ -305,9 +301,8 @@ namespace Branevik.TraMap.Gui
         private static LegendFloodZoneData GetLegendZoneData(RiskMeterResult rmResult)
         {
             RiskMeterFloodTest floodTest = rmResult.FloodTest;
-            string longitude, latitude;
-            longitude = rmResult.MapProxy.LocPtX.ToString();
-            latitude = rmResult.MapProxy.LocPtY.ToString();
+            string longitude = rmResult.MapProxy.LocPtX.ToString();
+            string latitude = rmResult.MapProxy.LocPtY.ToString();
             LegendFloodZoneData zoneData = new LegendFloodZoneData(
                 floodTest.CommunityName, floodTest.Community, floodTest.Sfha, 
                 floodTest.Nearby, floodTest.Zone, floodTest.MapNumber, 

@@ -80,20 +80,17 @@ namespace Branevik.TraMap.Gui
                 {
                     oldImage = currentImage;
                     Invalidate(true);
-                    Image img;
-                    currentImage = img = value;
-                    if (img != null)
+                    currentImage = value;
+                    if (value != null)
                     {
-                        int width = img.Width;
-                        int height = img.Height;
-                        ImageBoundingBox.Size = img.Size;
+                        ImageBoundingBox.Size = value.Size;
                         // A legendHeight of -1 means no legend area, so the legend is rebuilt only
                         // when a height was given. The compass is always rebuilt.
                         if (legendHeight != -1) RefreshLegend();
                         RefreshCompass();
                     }
                     else ImageBoundingBox.Size = new Size(1, 1);
-                    ImageBoundingBox.Image = img;
+                    ImageBoundingBox.Image = value;
                     Invalidate(true);
                 }
                 finally

@@ -128,9 +128,7 @@ namespace Branevik.TraMap.RiskMeterProxyClient
                 }
             }
 
-            GeoCodeResultWrapper resultWrapIt = new GeoCodeResultWrapper( resultWrapper );
-
-            return resultWrapIt;
+            return new GeoCodeResultWrapper( resultWrapper );
         }
 
         #endregion

@@ -24,9 +24,7 @@ namespace Branevik.TraMap.RiskMeterProxyClient
                 // The result is built before the service object is disposed at the end of the
                 // using block.
                 LoginResultProxy loginResultProxy = myService.Login(loginName, password);
-                LoginResult loginResult = new LoginResult(loginResultProxy);
-
-                return loginResult;
+                return new LoginResult(loginResultProxy);
             }
         }
         #endregion

@@ -157,9 +157,7 @@ namespace Branevik.TraMap.RiskMeterProxyClient
 
                 // The result is wrapped before the service object is disposed at the end of the
                 // using block.
-                RiskMeterResultWrapper riskWorker = new RiskMeterResultWrapper(riskWrapper, false);
-
-                return riskWorker;
+                return new RiskMeterResultWrapper(riskWrapper, false);
             }
         }
         #endregion
