@@ -182,9 +182,9 @@ namespace Branevik.Service1004mc.Gui
 
 					// Inventory and median-sales cells share the _INV_ suffixes. Condo figures
 					// below use _CONDO_ with the same base names.
-					this.TransferInventoryAnalysisOrCondoData(mapManager, months1to3, "1004MC", "_INV_1_3");
-					this.TransferInventoryAnalysisOrCondoData(mapManager, months4to6, "1004MC", "_INV_4_6");
-					this.TransferInventoryAnalysisOrCondoData(mapManager, months7to12, "1004MC", "_INV_7_12");
+					this.TransferInventoryAnalysisOrCondoData(mapManager, months1to3, AppHelper.MARKET_CONDITIONS_FORM_ID, "_INV_1_3");
+					this.TransferInventoryAnalysisOrCondoData(mapManager, months4to6, AppHelper.MARKET_CONDITIONS_FORM_ID, "_INV_4_6");
+					this.TransferInventoryAnalysisOrCondoData(mapManager, months7to12, AppHelper.MARKET_CONDITIONS_FORM_ID, "_INV_7_12");
 				}
 
 				clsMedianSalesArray medianSales = marketResults.MedianSales;
@@ -194,9 +194,9 @@ namespace Branevik.Service1004mc.Gui
 					clsMedianSalesArrayItem med4to6 = medianSales.Months4To6;
 					clsMedianSalesArrayItem med7to12 = medianSales.Months7To12;
 
-					this.TransferMedianSaleData(mapManager, med1to3, "1004MC", "_INV_1_3");
-					this.TransferMedianSaleData(mapManager, med4to6, "1004MC", "_INV_4_6");
-					this.TransferMedianSaleData(mapManager, med7to12, "1004MC", "_INV_7_12");
+					this.TransferMedianSaleData(mapManager, med1to3, AppHelper.MARKET_CONDITIONS_FORM_ID, "_INV_1_3");
+					this.TransferMedianSaleData(mapManager, med4to6, AppHelper.MARKET_CONDITIONS_FORM_ID, "_INV_4_6");
+					this.TransferMedianSaleData(mapManager, med7to12, AppHelper.MARKET_CONDITIONS_FORM_ID, "_INV_7_12");
 				}
 			}
 
@@ -207,7 +207,7 @@ namespace Branevik.Service1004mc.Gui
 				if(extraComments != null)
 				{
 					string summary = this.DecodeBase64AsciiString(extraComments.summary_1004mc);
-					this.traTool.SetCellByMapFileId(mapManager, "1004MC", "1004MC_SUMMARY_OF_ABOVE", summary);
+					this.traTool.SetCellByMapFileId(mapManager, AppHelper.MARKET_CONDITIONS_FORM_ID, "1004MC_SUMMARY_OF_ABOVE", summary);
 				}
 			}
 
@@ -221,9 +221,9 @@ namespace Branevik.Service1004mc.Gui
 					clsAnalysisArray months4to6 = inventoryAnalysis.Months4To6;
 					clsAnalysisArray months7to12 = inventoryAnalysis.Months7To12;
 
-					this.TransferInventoryAnalysisOrCondoData(mapManager, months1to3, "1004MC", "_CONDO_1_3");
-					this.TransferInventoryAnalysisOrCondoData(mapManager, months4to6, "1004MC", "_CONDO_4_6");
-					this.TransferInventoryAnalysisOrCondoData(mapManager, months7to12, "1004MC", "_CONDO_7_12");
+					this.TransferInventoryAnalysisOrCondoData(mapManager, months1to3, AppHelper.MARKET_CONDITIONS_FORM_ID, "_CONDO_1_3");
+					this.TransferInventoryAnalysisOrCondoData(mapManager, months4to6, AppHelper.MARKET_CONDITIONS_FORM_ID, "_CONDO_4_6");
+					this.TransferInventoryAnalysisOrCondoData(mapManager, months7to12, AppHelper.MARKET_CONDITIONS_FORM_ID, "_CONDO_7_12");
 				}
 			}
 		}
@@ -302,8 +302,8 @@ namespace Branevik.Service1004mc.Gui
 				string commentsId = "MAC_TEXT_" + chartNumber;
 				string imageId = "MAC_IMAGE" + chartNumber;
 
-				this.traTool.SetCellByMapFileId(mapManager, "MAC", titleId, title);
-				this.traTool.SetCellByMapFileId(mapManager, "MAC", commentsId, comments);
+				this.traTool.SetCellByMapFileId(mapManager, AppHelper.MARKET_ANALYSIS_CHARTS_FORM_ID, titleId, title);
+				this.traTool.SetCellByMapFileId(mapManager, AppHelper.MARKET_ANALYSIS_CHARTS_FORM_ID, commentsId, comments);
 
 				this.TransferBase64Image(imageId, base64Image);
 			}
