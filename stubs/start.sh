@@ -5,8 +5,8 @@
 set -eu
 cd "$(dirname "$0")/.."
 case "${1:-}" in
-  1004mc) program=001_BranevikService1004mc/bin/Debug/net48/Service1004mc.exe ;;
-  tramap) program=002_BranevikTraMap/bin/Debug/net48/TraMap.exe ;;
+  1004mc) program=Branevik.Service1004mc/bin/Debug/net48/Service1004mc.exe ;;
+  tramap) program=Branevik.TraMap/bin/Debug/net48/TraMap.exe ;;
   *) echo "usage: bash stubs/start.sh 1004mc|tramap" >&2; exit 2 ;;
 esac
 export TRA_DIR=$PWD/run MONO_IOMAP=all
